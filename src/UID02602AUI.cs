@@ -73,12 +73,11 @@ namespace Ixlelin.UserPanel
                     }
                 }
                 else {
-                    // Without a chosen column the search is on OPT_CODE, but the panel's "column"
-                    // slot stores the lookup text rather than a column name.
+                    // Without a chosen column the search is on OPT_CODE.
                     _XEventArgs.Data["LOOKUP_DATA"] = _UID02602AV.ZZLookup;
                     _XEventArgs.Data["LOOKUP_COLUMN_NAME"] = "OPT_CODE";
                     _UID02602AV.ZZPanels["UID02602A", "lookup"] = _UID02602AV.ZZLookup;
-                    _UID02602AV.ZZPanels["UID02602A", "column"] = _UID02602AV.ZZLookup;
+                    _UID02602AV.ZZPanels["UID02602A", "column"] = _UID02602AV.ZZWebOption;
                 }
             }
             else if (cDefined_Code == "PICKUP") {
