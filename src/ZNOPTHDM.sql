@@ -57,8 +57,22 @@ INSERT INTO ZZCDF VALUES ('UID02602A', 'VALID_FROM', 'D', 10, 0, 'ADDNEW,UPDATE'
     ('UID02602A', 'REMARK', '', 40, 0, 'ADDNEW,UPDATE', 'YES', '', 'Remark', 109000);
 INSERT INTO ZZQUERY VALUES ('QID02602A', 1, 'ZNOPTHDM', 'OPT_CODE', 'OPT_CODE'), ('QID02602A', 2, 'ZNOPTHDM', 'OPT_NAME1', 'OPT_NAME1');
 
+-- Sixteen options: one more than a page of the grid.
 INSERT INTO ZNOPTHDM (OPT_CODE, OPT_NAME1, ZADD_DATE, ZADD_USER, ZSECURITY_CODE1, ZSECURITY_RIGHT) VALUES
     ('A1', 'Colour', '2026-01-05 09:00:00', 'ADMIN', 'HQ', 50),
     ('B2', 'Size', '2026-01-05 09:10:00', 'ADMIN', 'HQ', 50),
-    ('C3', 'Material', '2026-01-06 14:30:00', 'ADMIN', 'HQ', 50);
+    ('C3', 'Material', '2026-01-06 14:30:00', 'ADMIN', 'HQ', 50),
+    ('D4', 'Weight', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('E5', 'Length', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('F6', 'Width', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('G7', 'Height', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('H8', 'Finish', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('J9', 'Pattern', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('K1', 'Style', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('L2', 'Fit', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('M3', 'Grade', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('N4', 'Origin', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('P5', 'Season', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('R6', 'Brand', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50),
+    ('S7', 'Voltage', '2026-01-07 10:00:00', 'ADMIN', 'HQ', 50);
 INSERT INTO ZNOPTDTM VALUES ('A1', 1), ('A1', 2), ('B2', 1);

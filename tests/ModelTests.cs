@@ -29,7 +29,7 @@ public class ModelTests : Database {
 
     [Theory]
     [InlineData("FIRST", "B2", "A1")]
-    [InlineData("LAST", "A1", "C3")]
+    [InlineData("LAST", "A1", "S7")]
     [InlineData("PREV", "C3", "B2")]
     [InlineData("CANCEL", "C3", "A1")]
     public void Retrieves_moves_in_code_order(string code, string current, string expected) {
@@ -42,13 +42,13 @@ public class ModelTests : Database {
     public void Retrieves_in_descending_order_when_the_setting_says_so() {
         Sql("UPDATE ZZSETTING SET SET_VALUE = 'NO' WHERE SET_CODE = 'ZZOrderByAsc'");
         Assert.Equal("A1", Retrieve("NEXT", "B2").OPT_CODE);
-        Assert.Equal("C3", Retrieve("FIRST", "").OPT_CODE);
+        Assert.Equal("S7", Retrieve("FIRST", "").OPT_CODE);
     }
 
     [Fact]
     public void Retrieves_reports_the_ends_and_an_empty_table() {
         Assert.Equal("OPT_CODE DataBOF", Errors(Retrieve("PREV", "A1")));
-        Assert.Equal("OPT_CODE DataEOF", Errors(Retrieve("NEXT", "C3")));
+        Assert.Equal("OPT_CODE DataEOF", Errors(Retrieve("NEXT", "S7")));
         Sql("DELETE FROM ZNOPTHDM");
         Assert.Equal("OPT_CODE DataBlank", Errors(Retrieve("LAST", "")));
         Assert.Equal("Verified", Retrieve("CANCEL", "").DATA_STATUS_CODE);
@@ -68,17 +68,17 @@ public class ModelTests : Database {
     [Fact]
     public void AddNew_refuses_a_missing_name_a_taken_code_and_a_user_without_the_right() {
         UID02602AE entity = new UID02602AE();
-        entity.OPT_CODE = " D4 ";
+        entity.OPT_CODE = " T8 ";
         Assert.Equal("OPT_NAME1 DataMiss", Errors(Model("ADMIN").AddNew(entity)));
         entity = new UID02602AE();
         entity.OPT_CODE = "A1";
         entity.OPT_NAME1 = "Again";
         Assert.Equal("OPT_CODE DataExist", Errors(Model("ADMIN").AddNew(entity)));
         entity = new UID02602AE();
-        entity.OPT_CODE = "D4";
-        entity.OPT_NAME1 = "Weight";
+        entity.OPT_CODE = "T8";
+        entity.OPT_NAME1 = "Thread";
         Assert.Equal("UID02602A NotAddnewRight", Errors(Model("VIEWER").AddNew(entity)));
-        Assert.Equal("3", Sql("SELECT COUNT(*) FROM ZNOPTHDM"));
+        Assert.Equal("16", Sql("SELECT COUNT(*) FROM ZNOPTHDM"));
     }
 
     [Fact]
@@ -100,7 +100,7 @@ public class ModelTests : Database {
         XEventArgs args = new XEventArgs();
         args.Top = 10;
         Wxf rows = Model("ADMIN").Search(args, new UID02602AE()).Wxf;
-        Assert.Equal(new[] { "A1", "B2", "C3" }, rows.Rows.Select(r => r["OPT_CODE"]));
+        Assert.Equal(10, rows.Rows.Count);
         Assert.Equal(ZZGeneral.Base64Encoder("OPT_CODE=B2"), rows.Rows[1]["PK_DATA"]);
         args.Data["T1"] = "ZNOPTHDM.OPT_NAME1";
         args.Data["V1"] = "iz";

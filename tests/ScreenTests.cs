@@ -40,9 +40,9 @@ public class ScreenTests : Database {
 
     [Fact]
     public void ADDNEW_saves_the_record_with_its_stamps() {
-        string page = Page(Admin + "ZZEventArgs=ADDNEW&ZZEventStatus=VIEW&ZZVIEW_STATUS_CODE=ADDNEW&" + Code + "=D4&" + Name + "=Weight");
-        Assert.Equal("Weight|ADMIN|HQ|50", Sql("SELECT OPT_NAME1 || '|' || ZADD_USER || '|' || ZSECURITY_CODE1 || '|' || ZSECURITY_RIGHT FROM ZNOPTHDM WHERE OPT_CODE = 'D4'"));
-        Assert.Contains("name=\"" + Code + "\" value=\"D4\" size=\"20\" readonly>", page);
+        string page = Page(Admin + "ZZEventArgs=ADDNEW&ZZEventStatus=VIEW&ZZVIEW_STATUS_CODE=ADDNEW&" + Code + "=T8&" + Name + "=Thread");
+        Assert.Equal("Thread|ADMIN|HQ|50", Sql("SELECT OPT_NAME1 || '|' || ZADD_USER || '|' || ZSECURITY_CODE1 || '|' || ZSECURITY_RIGHT FROM ZNOPTHDM WHERE OPT_CODE = 'T8'"));
+        Assert.Contains("name=\"" + Code + "\" value=\"T8\" size=\"20\" readonly>", page);
         Assert.Contains("<span id=\"Txt_ZNOPTHDM_UZADD_USER\">ADMIN</span>", page);
     }
 
@@ -83,6 +83,7 @@ public class ScreenTests : Database {
         string page = Page("ZZLiveBlock=LB-NONE");
         Assert.Contains("<li>UID02602A NotAccessRight </li>", page);
         Assert.Equal("", Field(page, Code));
+        Assert.DoesNotContain(">Edit<", page);
     }
 
     [Fact]
@@ -90,7 +91,6 @@ public class ScreenTests : Database {
         string page = Page("ZZLiveBlock=LB-VIEWER");
         Assert.Equal("A1", Field(page, Code));
         Assert.DoesNotContain("Txt_ZNOPTHDM_UZADD_USER", page);
-        Assert.DoesNotContain(">Edit<", Page("ZZLiveBlock=LB-NONE"));
     }
 
     [Fact]
@@ -130,15 +130,12 @@ public class ScreenTests : Database {
 
     [Fact]
     public void The_grid_pages_by_fifteen_rows() {
-        for (int n = 10; n < 23; n++) {
-            Sql("INSERT INTO ZNOPTHDM (OPT_CODE, OPT_NAME1) VALUES ('M" + n + "', 'More')");
-        }
         string page = Page("ZZLiveBlock=LB-ADMIN");
         Assert.Equal(15, Regex.Matches(page, "<tr[ >]").Count - 1);
         Assert.Contains(">Next page<", page);
         page = Page(Admin + "ZZEventArgs=ACTIVETAB&ZZEventStatus=VIEW&Wxf_PAGE=1");
         Assert.Equal(1, Regex.Matches(page, "<tr[ >]").Count - 1);
-        Assert.Contains("<td>M22</td>", page);
+        Assert.Contains("<td>S7</td>", page);
         Assert.Contains(">Previous page<", page);
     }
 
