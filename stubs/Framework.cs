@@ -63,10 +63,10 @@ namespace Ixlelin.Framework.Service {
 
         /// <summary>Calls the one handler of ZZEventArgs.</summary>
         public virtual void Process() {
-            switch (ZZEventArgs ?? "") {
+            switch (ZZEventArgs) {
                 case "": case "FIRST": case "LAST": case "NEXT": case "PREV":
                 case "CANCEL": case "LOOKUP": case "PICKUP": case "ACTIVETAB":
-                    OnRetrieve(ZZEventArgs ?? "");
+                    OnRetrieve(ZZEventArgs);
                     break;
                 case "DEFAULT": OnDefault(); break;
                 case "ADDNEW": OnAddNew(); break;

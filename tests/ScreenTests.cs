@@ -94,11 +94,14 @@ public class ScreenTests : Database {
     }
 
     [Fact]
-    public void PICKUP_of_a_grid_row_shows_its_record() {
+    public void PICKUP_of_a_grid_row_shows_its_record_and_a_bad_key_changes_nothing() {
         string key = Regex.Match(Page("ZZLiveBlock=LB-ADMIN"), "&#39;([^&]*)&#39;\\)\"><td>C3<").Groups[1].Value;
         string page = Page(Admin + "ZZEventArgs=PICKUP&ZZEventStatus=VIEW&ZZEventOpts=" + Uri.EscapeDataString(key));
         Assert.Equal("Material", Field(page, Name));
         Assert.Contains("<tr class=\"pointer\" onclick=\"zz(&#39;PICKUP&#39;,&#39;VIEW&#39;,&#39;ZZEventOpts&#39;,&#39;" + key, page);
+        page = Page(Admin + "ZZEventArgs=PICKUP&ZZEventStatus=VIEW&ZZEventOpts=%25%25&" + Code + "=A1");
+        Assert.Equal("A1", Field(page, Code));
+        Assert.Equal("", Field(page, "ZZVIEW_STATUS_CODE"));
     }
 
     [Fact]
