@@ -348,7 +348,7 @@ namespace Ixlelin.Framework.UI {
         }
 
         public void Render(HtmlTextWriter w) {
-            w.Write("<html><head><title>" + Enc(UID_CODE) + "</title><script>function zz(a,s,n,v){var f=document.forms[0];"
+            w.Write("<html><head><title>" + Enc(UID_CODE) + "</title><style>.pointer{font-weight:bold}</style><script>function zz(a,s,n,v){var f=document.forms[0];"
                 + "f.ZZEventArgs.value=a;f.ZZEventStatus.value=s;if(n)f[n].value=v;f.submit();}</script></head><body><form method=\"post\" action=\"\">");
             WindowsStatus["ZZLiveBlock"] = ZZLiveBlock;
             WindowsStatus["LOGON_LANG"] = LOGON_LANG;
