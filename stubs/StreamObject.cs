@@ -51,6 +51,8 @@ namespace Dot.StreamObject {
     /// committed is rolled back on Close.
     /// </summary>
     public class StreamContext {
+        /// <summary>How a date is stored, read back and shown.</summary>
+        internal const string DateFormat = "yyyy-MM-dd HH:mm:ss";
         private SqliteConnection _Connection;
         private SqliteTransaction _Transaction;
         /// <summary>The values that ZZQLite.Make leaves for the next QueryRows.Open.</summary>
@@ -95,7 +97,7 @@ namespace Dot.StreamObject {
             for (int i = 0; i < args.Count; i++) {
                 object v = args[i];
                 if (v is DateTime) {
-                    v = (DateTime)v == DateTime.MinValue ? null : ((DateTime)v).ToString("yyyy-MM-dd HH:mm:ss");
+                    v = (DateTime)v == DateTime.MinValue ? null : ((DateTime)v).ToString(DateFormat);
                 }
                 cmd.Parameters.AddWithValue("@p" + i, v ?? DBNull.Value);
             }
@@ -109,7 +111,7 @@ namespace Dot.StreamObject {
                     VContexts row = new VContexts();
                     for (int i = 0; i < r.FieldCount; i++) {
                         object v = r.GetValue(i);
-                        row[r.GetName(i)] = v is DateTime ? ((DateTime)v).ToString("yyyy-MM-dd HH:mm:ss") : Convert.ToString(v, CultureInfo.InvariantCulture);
+                        row[r.GetName(i)] = v is DateTime ? ((DateTime)v).ToString(DateFormat) : Convert.ToString(v, CultureInfo.InvariantCulture);
                     }
                     rows.Add(row);
                 }

@@ -73,7 +73,7 @@ namespace Ixlelin.Framework.Util {
             return text ?? "";
         }
         public string ToDateTimeString(DateTime date) {
-            return date == DateTime.MinValue ? "" : date.ToString("yyyy-MM-dd HH:mm:ss");
+            return date == DateTime.MinValue ? "" : date.ToString(StreamContext.DateFormat);
         }
     }
 
