@@ -120,7 +120,7 @@ namespace Ixlelin.UserPanel
 
        QueryRows objQueryRows=new Dot.StreamObject.QueryRows(Trans);
        objQueryRows.CommandText=objZZQLite.SQLStatement;      
-       objQueryRows.Top=10;
+       objQueryRows.Top=objEventArgs.Top+1;
     
        objQueryRows.Open();      
      

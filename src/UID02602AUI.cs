@@ -241,7 +241,8 @@ namespace Ixlelin.UserPanel
                 try {
                     Trans.RollBack();
                 }
-                catch (Exception) {
+                catch (Exception ore) {
+                    ZZTrace.Error(ZFILE_NAME, ore);
                 }
             }
             finally {

@@ -98,9 +98,9 @@ public class ModelTests : Database {
     [Fact]
     public void Search_lists_rows_with_their_key_and_filters_on_a_column() {
         XEventArgs args = new XEventArgs();
-        args.Top = 10;
+        args.Top = 12;
         Wxf rows = Model("ADMIN").Search(args, new UID02602AE()).Wxf;
-        Assert.Equal(10, rows.Rows.Count);
+        Assert.Equal(13, rows.Rows.Count);
         Assert.Equal(ZZGeneral.Base64Encoder("OPT_CODE=B2"), rows.Rows[1]["PK_DATA"]);
         args.Data["T1"] = "ZNOPTHDM.OPT_NAME1";
         args.Data["V1"] = "iz";
