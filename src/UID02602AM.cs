@@ -127,9 +127,7 @@ namespace Ixlelin.UserPanel
        Wxf  _Wxf=new Wxf();
        _Wxf.XDeclareStart();
            
-       AttributeMapping _AttributeMapping;
-       foreach (AttributeMapping _AttributeMapping_ in objZZQLite.AttributeMappings) {
-         _AttributeMapping=_AttributeMapping_;
+       foreach (AttributeMapping _AttributeMapping in objZZQLite.AttributeMappings) {
          _Wxf.XDeclare(_AttributeMapping);         
        }
        _Wxf.XDeclareFinal();
@@ -144,8 +142,7 @@ namespace Ixlelin.UserPanel
          PK_DATA="";
          _Wxf.AddNew();
          I=0;
-         foreach (AttributeMapping _AttributeMapping_ in objZZQLite.AttributeMappings) {
-           _AttributeMapping=_AttributeMapping_;
+         foreach (AttributeMapping _AttributeMapping in objZZQLite.AttributeMappings) {
            CurrentValue=objQueryRows[I];
            _Wxf[_AttributeMapping.Name]=CurrentValue;
 
@@ -419,7 +416,7 @@ namespace Ixlelin.UserPanel
        objCondition=objRetrieveEntity.NewCondition();
        objCondition.Equals("OPT_CODE",_Entity.OPT_CODE) ;
        _DataPermission.UpdateCondition(objCondition);
-       EntityObject _EntityObject=(EntityObject)base.Trans.RetrieveEntity(objRetrieveEntity);
+       EntityObject _EntityObject=base.Trans.RetrieveEntity(objRetrieveEntity);
        if (_EntityObject !=null)
        {
          ZNOPTHDMEntity _Entity2=(ZNOPTHDMEntity)_EntityObject; 
@@ -478,7 +475,7 @@ namespace Ixlelin.UserPanel
        objCondition=objRetrieveEntity.NewCondition();
        objCondition.Equals("OPT_CODE",_Entity.OPT_CODE) ;
        _DataPermission.DeleteCondition(objCondition);
-       EntityObject _EntityObject=(EntityObject)base.Trans.RetrieveEntity(objRetrieveEntity);
+       EntityObject _EntityObject=base.Trans.RetrieveEntity(objRetrieveEntity);
        if (_EntityObject !=null)
        {
          if (_EntityObject.Verified==true)
@@ -494,8 +491,7 @@ namespace Ixlelin.UserPanel
           
             for (int z = 0; z < _EntityObjectLine.Count; z++)
             {
-               ZNOPTDTMEntity _Entity2=(ZNOPTDTMEntity)_EntityObjectLine[z]; 
-               base.Trans.DeleteEntity(_Entity2);
+               base.Trans.DeleteEntity(_EntityObjectLine[z]);
             }
          }
          else {
