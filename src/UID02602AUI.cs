@@ -105,8 +105,8 @@ namespace Ixlelin.UserPanel
             UID02602AE _CEntityTemp = _UID02602AM.Retrieves(_XEventArgs, _CEntity);
 
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + _CEntityTemp.DATA_STATUS_CODE);
-            foreach (LogisticException Exception in _CEntityTemp.Exceptions) {
-                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + Exception.Name + " - " + Exception.Logistic + " - " + Exception.Refx);
+            foreach (LogisticException oLogistic in _CEntityTemp.Exceptions) {
+                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + oLogistic.Name + " - " + oLogistic.Logistic + " - " + oLogistic.Refx);
             }
             ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + _CEntityTemp.Exceptions.Count);
 
@@ -147,8 +147,8 @@ namespace Ixlelin.UserPanel
         public override void OnUpdate() {
             UID02602AE _CEntityTemp = _UID02602AM.Update(_UID02602AV.Entity);
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + _CEntityTemp.DATA_STATUS_CODE);
-            foreach (LogisticException Exception in _CEntityTemp.Exceptions) {
-                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + Exception.Name + " - " + Exception.Logistic + " - " + Exception.Refx);
+            foreach (LogisticException oLogistic in _CEntityTemp.Exceptions) {
+                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + oLogistic.Name + " - " + oLogistic.Logistic + " - " + oLogistic.Refx);
             }
             ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + _CEntityTemp.Exceptions.Count);
             if (_CEntityTemp.Exceptions.Count == 0) {
@@ -163,8 +163,8 @@ namespace Ixlelin.UserPanel
         public override void OnAddNew() {
             UID02602AE _CEntityTemp = _UID02602AM.AddNew(_UID02602AV.Entity);
             ZZTrace.Debug(ZFILE_NAME, "...123456...DATA_STATUS_CODE2 " + _CEntityTemp.DATA_STATUS_CODE);
-            foreach (LogisticException Exception in _CEntityTemp.Exceptions) {
-                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + Exception.Name + " - " + Exception.Logistic + " - " + Exception.Refx);
+            foreach (LogisticException oLogistic in _CEntityTemp.Exceptions) {
+                ZZTrace.Debug(ZFILE_NAME, "...123456...Exceptions " + oLogistic.Name + " - " + oLogistic.Logistic + " - " + oLogistic.Refx);
             }
             ZZTrace.Debug(ZFILE_NAME, "...123456...Count " + _CEntityTemp.Exceptions.Count);
             if (_CEntityTemp.Exceptions.Count == 0) {
