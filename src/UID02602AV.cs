@@ -165,17 +165,17 @@ namespace Ixlelin.UserPanel
 			// 初始化 DB 連線
 			Trans = new StreamContext(DbName)  ;
 			Dot.StreamObject.ZZTrace.Debug(ZFILE_NAME, "...123456...---" + ZZLiveBlock);
-			Ixlelin.Framework.XLiveManagement c = XLiveManagement.getInstance();
-			c.DbName = DbName;
+			Ixlelin.Framework.XLiveManagement objXLiveManagement = XLiveManagement.getInstance();
+			objXLiveManagement.DbName = DbName;
 			// The logon id comes from the live session block, not from the request. The permission
 			// check further down depends on it.
-			ZZLOGON_ID = c[ZZLiveBlock].getValue("LOGON_ID");
+			ZZLOGON_ID = objXLiveManagement[ZZLiveBlock].getValue("LOGON_ID");
 
 			// A language already in the request status takes precedence. Only when it is empty is
 			// the logon language of the live session used.
 			if( LOGON_LANG =="" )
 			{
-				LOGON_LANG = c[ZZLiveBlock].getValue("LOGON_LANG");
+				LOGON_LANG = objXLiveManagement[ZZLiveBlock].getValue("LOGON_LANG");
 			}
 			//_Convert
 			_Convert.ZZLiveBlock=ZZLiveBlock;
@@ -482,7 +482,7 @@ namespace Ixlelin.UserPanel
 			objWebPanels["UID02602A","stage"] = ZZVIEW_STAGEU_CODE ;
 			dbToolbar objToolBar = new dbToolbar();
 			objToolBar.BTNS_CODE = "BASIC;";
-			objToolBar.UID_CODE = UID_CODE;;
+			objToolBar.UID_CODE = UID_CODE;
 			objToolBar.Trans = Trans ;
 			// Toolbar buttons depend on the data status of the current record.
 			objToolBar.DATA_STATUS_CODE = _UID02602AEntity.DATA_STATUS_CODE ;
